@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UsoFlurry : MonoBehaviour {
+
+	void Start () {
+	
+	}
+
+}
