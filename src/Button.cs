@@ -138,6 +138,7 @@ public class Button : MonoBehaviour
 		
 		void btnLimpaWord ()
 		{		
+				foreach (Bubble b in Est.main.selectedBubbles) b.RemoveSelecao ();
 				Est.main.limpaDigitacao ();		
 				
 		}

@@ -307,8 +307,8 @@ public class Main : MonoBehaviour {
 
 		FlurryAgent.Instance.onStartSession(FLURRY_API);
 		
-		if(Est.id != 0){
-			FlurryAgent.Instance.setUserID(""+Est.id);
+		if(PlayerPrefs.GetInt("id") != 0){
+			FlurryAgent.Instance.setUserID(""+PlayerPrefs.GetInt("id"));
 		}
 		
 		RegistrarEvento(Eventos.AbrirJogo);
@@ -993,7 +993,7 @@ public class Main : MonoBehaviour {
 		fundoFase.transform.FindChild("plcScore").animation.Play("Score");
 		Est.FXAudioSource.PlayOneShot(Est.somGameOver);
 		
-		if(Est.id != 0)
+		if(PlayerPrefs.GetInt("id") != 0)
 		{
 			Debug.Log("tem : "+Est.temaAtual);
 			Est.server.Send(new C1.CDados5<int, int, string>(

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 public class Server : MonoBehaviour {
 
-	private string url = "http://www.seldador.example/server.php";
+	public string url = "http://www.seldador.example/server.php";
 	private object currentFields;
 	private Action<string> callback;
 	private bool pedidoRealizado;

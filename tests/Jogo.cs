@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh start of the game through the console player, with its own preferences file and its log.
+/// Disposing it checks that the log holds no exception and no error.
+/// </summary>
+public class Jogo : IDisposable {
+	public readonly StringWriter log = new StringWriter();
+	readonly TextWriter saida = Console.Out;
+	readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+
+	public Jogo(string usuarioFacebook = null) {
+		Console.SetOut(log);
+		Environment.SetEnvironmentVariable("WORDBUBBLE_PREFS", prefs);
+		Environment.SetEnvironmentVariable("WORDBUBBLE_FACEBOOK_USER", usuarioFacebook);
+		typeof(Est).TypeInitializer.Invoke(null, null);
+		Jogador.Carregar();
+	}
+
+	public void Faz(params string[] comandos) {
+		foreach (var c in comandos) Jogador.Executar(c);
+	}
+
+	public static GameObject Obj(string nome) { return GameObject.Find(nome); }
+	public static string Texto(string nome) { return Obj(nome).GetComponent<tk2dTextMesh>().text; }
+	public static string Sprite(string nome) { return Obj(nome).GetComponent<tk2dSprite>().spriteName; }
+	public static Bubble[] Bolhas() { return Est.plcBubbles.transform.Cast<Transform>().Select(t => t.GetComponent<Bubble>()).Where(b => b != null).ToArray(); }
+
+	/// <summary>
+	/// Taps the word's letters, each on the first bubble of that letter not yet selected.
+	/// </summary>
+	public void Soletra(string palavra) {
+		foreach (char c in palavra) {
+			var bolhas = Motor.Ativos().Where(o => o.name == "bubble_" + c).ToList();
+			Faz("click bubble_" + c + " " + (bolhas.FindIndex(o => !o.GetComponent<Bubble>().selecionada) + 1));
+		}
+	}
+
+	public void Dispose() {
+		Console.SetOut(saida);
+		File.Delete(prefs);
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.DoesNotContain("Error:", log.ToString());
+	}
+}
