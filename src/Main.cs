@@ -557,7 +557,7 @@ public class Main : MonoBehaviour {
 	public void showtema(){
 		started = false;
 		btFace.SetActive(true);
-		gameObject.SendMessage("telatema");
+		showAnimation("telatema","");
 	}
 	
     public void refreshTelaTema() {

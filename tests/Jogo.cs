@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,12 +17,22 @@ public class Jogo : IDisposable {
 	readonly TextWriter saida = Console.Out;
 	readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 
+	// Est's static fields as the first start finds them, given back to every start.
+	static readonly Dictionary<FieldInfo, object> estInicial = typeof(Est).GetFields(BindingFlags.Static | BindingFlags.Public).ToDictionary(f => f, f => f.GetValue(null));
+
 	public Jogo(string usuarioFacebook = null) {
 		Console.SetOut(log);
 		Environment.SetEnvironmentVariable("WORDBUBBLE_PREFS", prefs);
 		Environment.SetEnvironmentVariable("WORDBUBBLE_FACEBOOK_USER", usuarioFacebook);
-		typeof(Est).TypeInitializer.Invoke(null, null);
+		foreach (var f in estInicial) f.Key.SetValue(null, f.Value);
 		Jogador.Carregar();
+	}
+
+	/// <summary>
+	/// Picks the language by its flag's x (200 English, -200 Spanish) and starts that theme.
+	/// </summary>
+	public void Joga(int xBandeira = 200, int tema = 1) {
+		Faz("drag btPlay 0 " + xBandeira, "wait 2", "click bt_tema" + tema, "wait 1");
 	}
 
 	public void Faz(params string[] comandos) {
