@@ -129,8 +129,8 @@ public class JogoTestes {
 			jogo.Joga();
 			jogo.Soletra(Est.main.palavrasNaTela[0]);
 			jogo.Soletra(Est.main.palavrasNaTela[1]);
-			while (Est.tempoRestante > 10f) jogo.Faz("key A");
-			jogo.Faz("wait 6");
+			while (Est.tempoRestante > 20f) jogo.Faz("key A");
+			jogo.Faz("wait " + (Est.tempoRestante - 3f));
 			Assert.True(Est.main.comecouAlerta);
 			Assert.NotEqual(Color.white, Jogo.Obj("boxRelogio").GetComponentInChildren<tk2dSprite>().color);
 			jogo.Faz("wait 5");
