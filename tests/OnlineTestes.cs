@@ -26,7 +26,11 @@ public class OnlineTestes {
 			Assert.Equal("fb1", PlayerPrefs.GetString("idFacebook"));
 			Assert.Equal("ana@example.org", PlayerPrefs.GetString("emailFacebook"));
 			Assert.Equal("BTN-facebook_out", Jogo.Sprite("btFace"));
-			jogo.Faz("wait 1", "click btFace");
+			Jogador.Carregar();
+			jogo.Faz("wait 1");
+			Assert.Contains("Flurry setUserID 1", jogo.log.ToString());
+			Assert.Equal("BTN-facebook_out", Jogo.Sprite("btFace"));
+			jogo.Faz("click btFace");
 			Assert.Equal(0, PlayerPrefs.GetInt("id"));
 			Assert.Equal("", PlayerPrefs.GetString("idFacebook"));
 			Assert.Equal("BTN-facebook", Jogo.Sprite("btFace"));
