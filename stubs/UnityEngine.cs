@@ -44,9 +44,7 @@ namespace UnityEngine {
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public Animation animation { get { return gameObject.animation; } }
-		public AudioSource audio { get { return gameObject.audio; } }
 		public Collider collider { get { return gameObject.collider; } }
-		public Renderer renderer { get { return gameObject.renderer; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		internal virtual Component Clonar() { return (Component)MemberwiseClone(); }
