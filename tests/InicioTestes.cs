@@ -28,8 +28,8 @@ public class InicioTestes {
 			Assert.Equal(lingua, Est.main.linguaAtual);
 			Assert.Equal(lingua, Jogo.Sprite("flagL1"));
 			Assert.Equal(lingua + "_2", Jogo.Obj("bt_tema2").transform.Find("tema").GetComponent<tk2dSprite>().spriteName);
-			Assert.Equal(1f, Jogo.Obj("bt_tema2").transform.Find("trancado").GetComponent<tk2dSprite>().color.a);
-			Assert.Equal(0f, Jogo.Obj("bt_tema1").transform.Find("trancado").GetComponent<tk2dSprite>().color.a);
+			Assert.Equal(1f, Jogo.Trancado(2));
+			Assert.Equal(0f, Jogo.Trancado(1));
 		}
 	}
 

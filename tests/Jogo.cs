@@ -42,6 +42,19 @@ public class Jogo : IDisposable {
 	public static GameObject Obj(string nome) { return GameObject.Find(nome); }
 	public static string Texto(string nome) { return Obj(nome).GetComponent<tk2dTextMesh>().text; }
 	public static string Sprite(string nome) { return Obj(nome).GetComponent<tk2dSprite>().spriteName; }
+	/// <summary>
+	/// The alpha of a theme button's lock: 1 locked, 0 open.
+	/// </summary>
+	public static float Trancado(int tema) { return Obj("bt_tema" + tema).transform.Find("trancado").GetComponent<tk2dSprite>().color.a; }
+
+	/// <summary>
+	/// Takes the clock down ten seconds at a time until the game is over, then lets the score screen count.
+	/// </summary>
+	public void FimDeJogo() {
+		while (Est.jogoEmAndamento) Faz("key A");
+		Faz("wait 3");
+	}
+
 	public static Bubble[] Bolhas() { return Est.plcBubbles.transform.Cast<Transform>().Select(t => t.GetComponent<Bubble>()).Where(b => b != null).ToArray(); }
 
 	/// <summary>

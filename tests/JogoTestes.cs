@@ -103,8 +103,8 @@ public class JogoTestes {
 			jogo.Faz("key Z");
 			Assert.Equal("AvisoTema", Jogo.Obj("plcAvisoTema").animation.tocando);
 			jogo.Faz("wait 5", "click btPause", "wait 1", "click btVoltarPause", "wait 2");
-			Assert.Equal(0f, Jogo.Obj("bt_tema2").transform.Find("trancado").GetComponent<tk2dSprite>().color.a);
-			Assert.Equal(1f, Jogo.Obj("bt_tema3").transform.Find("trancado").GetComponent<tk2dSprite>().color.a);
+			Assert.Equal(0f, Jogo.Trancado(2));
+			Assert.Equal(1f, Jogo.Trancado(3));
 			jogo.Faz("click bt_tema2", "wait 1");
 			Assert.Equal("tema2", Est.temaAtual);
 		}
@@ -189,12 +189,12 @@ public class JogoTestes {
 	public void TelaDePontosLevaAoMenuEJogaDeNovo() {
 		using (var jogo = new Jogo()) {
 			jogo.Joga();
-			for (int i = 0; i < 24; i++) jogo.Faz("key A");
-			jogo.Faz("wait 2", "click btReplayScore", "wait 2");
+			jogo.FimDeJogo();
+			jogo.Faz("click btReplayScore", "wait 2");
 			Assert.True(Est.jogoEmAndamento);
 			Assert.Equal(49, Jogo.Bolhas().Length);
-			for (int i = 0; i < 24; i++) jogo.Faz("key A");
-			jogo.Faz("wait 2", "click btMenuScore", "wait 2");
+			jogo.FimDeJogo();
+			jogo.Faz("click btMenuScore", "wait 2");
 			Assert.Equal(0f, Jogo.Obj("telaInicial").transform.position.x);
 			Assert.False(Jogo.Obj("btPause").collider.enabled);
 			jogo.Faz("click bt_tema1", "wait 1");

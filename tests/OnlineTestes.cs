@@ -13,11 +13,6 @@ public class OnlineTestes {
 		jogo.Faz("wait 0.1");
 	}
 
-	static void FimDeJogo(Jogo jogo) {
-		while (Est.jogoEmAndamento) jogo.Faz("key A");
-		jogo.Faz("wait 3");
-	}
-
 	[Fact]
 	public void FacebookEntraGuardaOIdDoServidorESai() {
 		using (var jogo = new Jogo("fb1;Ana;ana@example.org")) {
@@ -56,7 +51,7 @@ public class OnlineTestes {
 			Recorde(jogo, "fb2", "Bia", 1000);
 			jogo.Joga();
 			jogo.Soletra(Est.main.palavrasNaTela[0]);
-			FimDeJogo(jogo);
+			jogo.FimDeJogo();
 			jogo.Faz("click btRankingScore", "wait 2");
 			Assert.Equal("telaRanking", Est.currentTela);
 			Assert.Equal("Bia", Linha(1, "nome"));
@@ -96,7 +91,7 @@ public class OnlineTestes {
 		using (var jogo = new Jogo("fb1;Ana")) {
 			jogo.Joga();
 			jogo.Soletra(Est.main.palavrasNaTela[0]);
-			FimDeJogo(jogo);
+			jogo.FimDeJogo();
 			jogo.Faz("click btnShare", "wait 0.1");
 			Assert.Contains("FB.Login Ana", jogo.log.ToString());
 			Assert.Contains("FB.Feed My score | A word game | I made " + Est.pontos + " points!", jogo.log.ToString());
