@@ -3,7 +3,7 @@ using System.Reflection;
 
 /// <summary>
 /// The start: creates what the scene held, the objects that the scripts find by name with the
-/// components that they get, and the prefabs handed to Main. The setting WORDBUBBLE_SERVER_URL points
+/// components that they get, and the prefabs handed to Main. The setting GAME_SERVER_URL points
 /// Server at the game's server.
 /// </summary>
 public static class Cena {
@@ -114,7 +114,7 @@ public static class Cena {
 		var main = camera.AddComponent<Main>();
 		camera.AddComponent<Animations>();
 		var server = camera.AddComponent<Server>();
-		var url = System.Environment.GetEnvironmentVariable("WORDBUBBLE_SERVER_URL");
+		var url = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
 		if (!string.IsNullOrEmpty(url)) server.url = url;
 		main.bubble = bolha;
 		main.efeitoBolhaBoa = Obj("efeitoBolhaBoa", moldes);

@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK (FB, FBResult, Facebook.HttpMethod), not its code: a plain sign-in whose
-// user comes from the setting WORDBUBBLE_FACEBOOK_USER ("id;name" or "id;name;email"). With no user set,
+// user comes from the setting GAME_FACEBOOK_USER ("id;name" or "id;name;email"). With no user set,
 // Login answers with an error. Feed prints the post.
 using System;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ public static class FB {
 	public static bool IsLoggedIn { get; private set; }
 
 	static string[] Usuario() {
-		var u = Environment.GetEnvironmentVariable("WORDBUBBLE_FACEBOOK_USER");
+		var u = Environment.GetEnvironmentVariable("GAME_FACEBOOK_USER");
 		return string.IsNullOrEmpty(u) ? null : u.Split(';');
 	}
 

@@ -19,7 +19,7 @@ public static class Jogador {
 	/// A fresh start: the stand-in server, the engine and the plug-ins anew, then the start's objects.
 	public static void Carregar() {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		Environment.SetEnvironmentVariable("WORDBUBBLE_SERVER_URL", ServidorJogo.Iniciar());
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", ServidorJogo.Iniciar());
 		Motor.Reiniciar();
 		FB.Reiniciar();
 		EtceteraAndroidManager.Reiniciar();

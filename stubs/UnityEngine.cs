@@ -330,14 +330,14 @@ namespace UnityEngine {
 		public static Object[] LoadAll(string path, Type systemTypeInstance) { return Arquivos(path, "*", systemTypeInstance).ToArray(); }
 	}
 
-	/// Kept in the JSON file named by the setting WORDBUBBLE_PREFS (default PlayerPrefs.json), written at each Set.
+	/// Kept in the JSON file named by the setting GAME_PREFS (default PlayerPrefs.json), written at each Set.
 	public static class PlayerPrefs {
 		static Dictionary<string, object> valores;
 		static string arquivo;
 
 		static Dictionary<string, object> Valores() {
 			if (valores != null) return valores;
-			arquivo = Environment.GetEnvironmentVariable("WORDBUBBLE_PREFS") ?? "PlayerPrefs.json";
+			arquivo = Environment.GetEnvironmentVariable("GAME_PREFS") ?? "PlayerPrefs.json";
 			valores = new Dictionary<string, object>();
 			if (File.Exists(arquivo))
 				foreach (var p in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(arquivo)))

@@ -22,8 +22,8 @@ public class Jogo : IDisposable {
 
 	public Jogo(string usuarioFacebook = null) {
 		Console.SetOut(log);
-		Environment.SetEnvironmentVariable("WORDBUBBLE_PREFS", prefs);
-		Environment.SetEnvironmentVariable("WORDBUBBLE_FACEBOOK_USER", usuarioFacebook);
+		Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+		Environment.SetEnvironmentVariable("GAME_FACEBOOK_USER", usuarioFacebook);
 		foreach (var f in estInicial) f.Key.SetValue(null, f.Value);
 		Jogador.Carregar();
 	}
