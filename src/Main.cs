@@ -586,7 +586,7 @@ public class Main : MonoBehaviour {
 	}
 	
 	public void insereNovasBubbles(int numbolhas, bool deCima = true, bool novasBubbles = false) {
-		int limiteInsercao = indiceLetraAtual + numbolhas;
+		int limiteInsercao = Mathf.Min(indiceLetraAtual + numbolhas, letrasNaTela.Count);
 		
 		List<char> letrasNaBubbles = new List<char>();
 		for (int i = indiceLetraAtual; i < limiteInsercao; i++) {

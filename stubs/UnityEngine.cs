@@ -191,6 +191,7 @@ namespace UnityEngine {
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 	}
 

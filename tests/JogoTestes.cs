@@ -30,9 +30,9 @@ public class JogoTestes {
 			jogo.Joga();
 			var palavra = Est.main.palavrasNaTela[0];
 			jogo.Soletra(palavra.Substring(0, 1));
-			var errada = Jogo.Bolhas().First(b => !Est.main.palavrasNaTela.Any(p => p.StartsWith(palavra[0] + b.name.Substring(7))));
+			var errada = Jogo.Bolhas().First(b => !b.selecionada && !Est.main.palavrasNaTela.Any(p => p.StartsWith(palavra[0] + b.name.Substring(7))));
 			float antes = Est.tempoRestante;
-			jogo.Faz("click " + errada.name);
+			jogo.Soletra(errada.name.Substring(7));
 			Assert.InRange(antes - Est.tempoRestante, 5f, 5.1f);
 			Assert.False(errada.selecionada);
 			Assert.Empty(Est.main.selectedBubbles);
@@ -107,6 +107,26 @@ public class JogoTestes {
 			Assert.Equal(1f, Jogo.Trancado(3));
 			jogo.Faz("click bt_tema2", "wait 1");
 			Assert.Equal("tema2", Est.temaAtual);
+		}
+	}
+
+	[Fact]
+	public void AsDezFasesSoletradasTerminamNaTelaDePontos() {
+		using (var jogo = new Jogo()) {
+			jogo.Joga();
+			for (int fase = 1; fase <= 10; fase++) {
+				foreach (var palavra in Est.main.palavrasNaTela.ToList()) {
+					jogo.Soletra(palavra);
+					jogo.Faz("wait 2");
+				}
+				if (fase < 10) jogo.Faz("wait 2.5");
+			}
+			// The count starts 0.36 s after the game is over, and a challenge that it wins adds to the points.
+			while (Est.jogoEmAndamento) jogo.Faz("wait 0.1");
+			Assert.Equal(11, Est.faseAtual);
+			var pontos = Est.pontos.ToString();
+			jogo.Faz("wait 5");
+			Assert.Equal(pontos, Jogo.Texto("txtPontosFinal"));
 		}
 	}
 
