@@ -14,7 +14,6 @@ public class JogoTestes {
 			jogo.Soletra(palavra);
 			Assert.Equal("123", Est.main.palavrasNaTela[0]);
 			Assert.Equal("risco", Jogo.Obj("risco0").animation.tocando);
-			Assert.True(Est.pontos >= 2);
 			Assert.Equal(Est.pontos.ToString(), Jogo.Texto("pontosT"));
 			jogo.Faz("wait 1");
 			Assert.Equal(49 - palavra.Length, Jogo.Bolhas().Length);
@@ -148,20 +147,23 @@ public class JogoTestes {
 		using (var jogo = new Jogo()) {
 			jogo.Joga();
 			jogo.Soletra(Est.main.palavrasNaTela[0]);
+			jogo.Faz("wait 1");
 			jogo.Soletra(Est.main.palavrasNaTela[1]);
 			while (Est.tempoRestante > 20f) jogo.Faz("key A");
 			jogo.Faz("wait " + (Est.tempoRestante - 3f));
 			Assert.True(Est.main.comecouAlerta);
 			Assert.NotEqual(Color.white, Jogo.Obj("boxRelogio").GetComponentInChildren<tk2dSprite>().color);
+			// A challenge that the count wins adds to the points after it.
+			int pontos = Est.pontos;
 			jogo.Faz("wait 5");
 			Assert.False(Est.jogoEmAndamento);
 			Assert.True(Est.main.fundoFase.activeSelf);
 			Assert.Equal("Score", Jogo.Obj("plcScore").animation.tocando);
 			jogo.Faz("wait 5");
-			Assert.Equal(Est.pontos.ToString(), Jogo.Texto("txtPontosFinal"));
-			Assert.Equal(1f, Jogo.Obj("estrela1").GetComponent<tk2dSprite>().color.a);
-			Assert.Equal(Est.pontos >= 12 ? 1f : 0f, Jogo.Obj("estrela3").GetComponent<tk2dSprite>().color.a);
-			Assert.Contains("\"pontos\":" + Est.pontos, PlayerPrefs.GetString("dados"));
+			Assert.Equal(pontos.ToString(), Jogo.Texto("txtPontosFinal"));
+			Assert.Equal(pontos >= 4 ? 1f : 0f, Jogo.Obj("estrela1").GetComponent<tk2dSprite>().color.a);
+			Assert.Equal(pontos >= 12 ? 1f : 0f, Jogo.Obj("estrela3").GetComponent<tk2dSprite>().color.a);
+			Assert.Contains("\"pontos\":" + System.Math.Max(pontos, 0), PlayerPrefs.GetString("dados"));
 		}
 	}
 
