@@ -57,8 +57,11 @@ public static class Cena {
 		play.GetComponent<btPlaySlider>().spanishbt = spain.GetComponent<MouseOver>();
 
 		var tema = Obj("telaTema", inicial);
-		Objs(tema, null, "btVoltarTelaTema", "btVoltarTelaInicial", "linha1", "linha2");
-		Objs(tema, S, "flagL1", "flagL2", "imgTituloLista");
+		Objs(tema, null, "btVoltarTelaTema", "linha1", "linha2");
+		// The theme screen's parts that no script moves come and go with flagL1, which its show and hide scale.
+		var bandeira = Obj("flagL1", tema, S);
+		Obj("btVoltarTelaInicial", bandeira);
+		Objs(bandeira, S, "flagL2", "imgTituloLista");
 		for (int i = 1; i < 6; i++) {
 			var bt = Obj("bt_tema" + i, tema);
 			Objs(bt, S, "trancado", "tema");
@@ -72,6 +75,11 @@ public static class Cena {
 		Obj("txtDescricaoTrofeu", Obj("plcCaixaDescricao", inicial), T);
 		for (int i = 1; i < 11; i++) {
 			Obj("conq", Obj("bolha", Obj("b_" + i, inicial, A, typeof(BolhaTrofeu))), S);
+		}
+		// The theme, ranking and trophy screens wait off screen, where their hide animations leave them.
+		foreach (Transform t in tema.transform) t.localPosition = new Vector3(1000f, 0f, 0f);
+		foreach (Transform t in inicial.transform) {
+			if (t != menu.transform && t != tema.transform) t.localPosition = new Vector3(1000f, 0f, 0f);
 		}
 
 		var game = Obj("telaGame", null);

@@ -79,15 +79,32 @@ public static class Jogador {
 		if (Motor.saindo) Motor.Encerrar();
 	}
 
+	// On screen: within 512 of the centre across and 300 up and down, with no scale axis at 0.
+	static bool NaTela(GameObject o) {
+		Vector3 p = o.transform.position, e = o.transform.lossyScale;
+		return Math.Abs(p.x) <= 512f && Math.Abs(p.y) < 300f && e.x != 0f && e.y != 0f;
+	}
+
+	/// A bubble's letter, then what sets it apart from a plain one: its bubble sprite, its bonus icon, its bomb count.
+	static string Bolha(GameObject b) {
+		tk2dSprite bolha = b.transform.Find("bolha").GetComponent<tk2dSprite>(), bonus = b.transform.Find("bonus").GetComponent<tk2dSprite>();
+		var marcas = new[] { bolha.spriteName == "bolha-normal" ? null : bolha.spriteName, bonus.color.a > 0 ? bonus.spriteName : null,
+			b.transform.Find("txtBomba").GetComponent<tk2dTextMesh>().text }.Where(m => !string.IsNullOrEmpty(m)).ToList();
+		return b.name.Substring(7) + (marcas.Count == 0 ? "" : "[" + string.Join(" ", marcas) + "]");
+	}
+
 	static void Mostrar() {
-		// On screen: within 512 of the centre across, outside the bubbles, which are listed with their letters.
-		var ativos = Motor.Ativos().Where(o => Math.Abs(o.transform.position.x) <= 512f && !o.name.StartsWith("bubble_")
+		// Outside the bubbles, which are listed with their letters.
+		var ativos = Motor.Ativos().Where(o => NaTela(o) && !o.name.StartsWith("bubble_")
 			&& (o.transform.parent == null || !o.transform.parent.name.StartsWith("bubble_"))).ToList();
 		Console.WriteLine("screen: " + (Est.currentTela == "" ? "telInicial" : Est.currentTela));
 		foreach (var t in ativos.Select(o => o.GetComponent<tk2dTextMesh>()).Where(t => t != null && t.text != ""))
 			Console.WriteLine("text " + t.name + ": " + t.text.Replace("\n", " "));
-		foreach (var s in ativos.Select(o => o.GetComponent<tk2dBaseSprite>()).Where(s => s != null && s.spriteName != null && s.color.a > 0))
-			Console.WriteLine("sprite " + s.name + ": " + s.spriteName);
-		Console.WriteLine("bubbles: " + string.Join(" ", Motor.Ativos().Where(o => o.name.StartsWith("bubble_")).Select(o => o.name.Substring(7))));
+		foreach (var s in ativos.Select(o => o.GetComponent<tk2dBaseSprite>()).Where(s => s != null && s.color.a > 0))
+			Console.WriteLine("sprite " + (s.spriteName == null ? s.transform.parent.name + "/" + s.name : s.name + ": " + s.spriteName)
+				+ (s.color == Color.white ? "" : " " + s.color));
+		Console.WriteLine("bubbles: " + string.Join(" ", Motor.Ativos().Where(o => o.name.StartsWith("bubble_")).Select(Bolha)));
+		Console.WriteLine("buttons: " + string.Join(" ", ativos.Where(o => o.GetComponent<Button>() != null
+			&& (o.collider == null || o.collider.enabled) && (o.renderer == null || o.renderer.enabled)).Select(o => o.name)));
 	}
 }
