@@ -130,6 +130,7 @@ public class Animations : MonoBehaviour {
                 rank[i].transform.Find("pontos").GetComponent<tk2dTextMesh>().text = string.Empty;
             }
 
+            bolhas[i].transform.Find("pos").GetComponent<tk2dTextMesh>().text = i.ToString();
             if (playerPosi <= 5) {
                 if (playerPosi == i)
                 {

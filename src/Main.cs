@@ -100,8 +100,8 @@ public class Main : MonoBehaviour {
 		new Hashtable(){{"nome", "Forme 10 palavras"}, {"sprite", "crie-x-palavras-com-x-letras"}, {"type", "criepalavras"}, {"numA", 10}},
 		new Hashtable(){{"nome", "Estoure 10 Bolhas"}, {"sprite", "estoure-x-bolhas"}, {"type", "estoure"}, {"numA", 10}},
 		new Hashtable(){{"nome", "Ganhe 3 estrelas"}, {"sprite", "estrelas"}, {"type", "estrelas"}, {"numA", 3}},
-		new Hashtable(){{"nome", "Forme 50 palavras"}, {"sprite", "crie-x-palavras-com-x-letras"}, {"type", "criepalavras"}, {"numA", 20}},
-		new Hashtable(){{"nome", "Forme 20 palavras"}, {"sprite", "faça-x-palavras"}, {"type", "criepalavras"}, {"numA", 20}},
+		new Hashtable(){{"nome", "Forme 50 palavras"}, {"sprite", "crie-x-palavras-com-x-letras"}, {"type", "criepalavras2"}, {"numA", 20}},
+		new Hashtable(){{"nome", "Forme 20 palavras"}, {"sprite", "faça-x-palavras"}, {"type", "criepalavras3"}, {"numA", 20}},
 		new Hashtable(){{"nome", "Marque 100 pontos"}, {"sprite", "faça-x-pontos"}, {"type", "pontos"}, {"numA", 100}},
 		new Hashtable(){{"nome", "Use a letra A 15 vezes"}, {"sprite", "use-a-letra-y-x-vezes"}, {"type", "letra"}, {"numA", 15}},
 		new Hashtable(){{"nome", "Use 10 bolhas de tempo"}, {"sprite", "use-x-bolhas-de-tempo"}, {"type", "bolhastempo"}, {"numA", 10}},
@@ -215,7 +215,7 @@ public class Main : MonoBehaviour {
 	
 	void LoginCallback(FBResult result) {
 		if (result.Error != null){
-
+			tentouPublicar = false;
 		}else{
 			if (FB.IsLoggedIn) {
 				FB.API("me",Facebook.HttpMethod.GET,CallbackNome);
@@ -417,7 +417,7 @@ public class Main : MonoBehaviour {
 				palavrasSeparadasPorLength[temaNormalizado[j].Length].Add(temaNormalizado[j]);
 			}
 		}
-		for (int i = 0; i < 11; i++) {
+		for (int i = 0; i < 13; i++) {
 			Shuffle<string>(palavrasSeparadasPorLength[i]);
 		}
 		
@@ -805,8 +805,8 @@ public class Main : MonoBehaviour {
 			var temad = o as Dictionary<string, object>;
 			if (temad["id"].ToString() == Est.temaAtual) {
 				if (int.Parse(temad["level"].ToString()) >= Est.faseAtual)passouFase = true;
-				if (int.Parse(temad["level"].ToString()) < Est.faseAtual && int.Parse(temad["pontos"].ToString()) < Est.pontos) {
-					temad["pontos"] = Est.pontos;
+				if (int.Parse(temad["level"].ToString()) < Est.faseAtual) {
+					if (int.Parse(temad["pontos"].ToString()) < Est.pontos) temad["pontos"] = Est.pontos;
 					temad["level"] = Est.faseAtual;
 				}
 			}
@@ -927,9 +927,8 @@ public class Main : MonoBehaviour {
 				GerenciarPause();
 			}else{
 				if(Est.currentTela == "" || Est.currentTela == "telInicial"){
-					EtceteraAndroidManager.alertButtonClickedEvent += delegate (string resp) {
-						if(resp == "Sim") Application.Quit();
-					};
+					EtceteraAndroidManager.alertButtonClickedEvent -= respostaSair;
+					EtceteraAndroidManager.alertButtonClickedEvent += respostaSair;
 					EtceteraAndroid.showAlert ("Sair", "Tem certeza que deseja sair?", "Sim", "Não");
 				}
 				if(Est.currentTela != "" && Est.animating == false && Est.currentTela != "telInicial"){
@@ -963,6 +962,10 @@ public class Main : MonoBehaviour {
 			timerHelp = 0f;
 			AjudaProximaBolha();
 		}
+	}
+	
+	void respostaSair(string resp) {
+		if(resp == "Sim") Application.Quit();
 	}
 	
 	public void AlertTime() {

@@ -17,12 +17,12 @@ public class Server : MonoBehaviour {
 	
 	public void Send(object fields,Action<string> call) {
 		
-		// A new Send resets the flag and replaces the callback of any pending request.
+		// A new Send resets the flag; each request keeps its own callback.
 		pedidoRealizado = false;
 		callback = call;
 		currentFields = fields;
 		
-		StartCoroutine(serverI(fields));
+		StartCoroutine(serverI(fields, call));
 		// The 10-second timer only logs. It does not cancel the request, and a later reply is
 		// still handled.
 		setTimeout( ()=> {
@@ -32,7 +32,7 @@ public class Server : MonoBehaviour {
 		}, 10);
 	}
 	
-	public IEnumerator serverI(object fields){
+	public IEnumerator serverI(object fields, Action<string> call){
 		WWWForm ff = new WWWForm();
 		// Every public property of fields becomes a form field. A null property value throws at
 		// ToString.
@@ -44,20 +44,17 @@ public class Server : MonoBehaviour {
 		WWW w = new WWW(url,ff);
 		yield return w;
 		
-		// Only the first completion is handled. On error the callback is never invoked.
-		if (!pedidoRealizado) {
+		// Every reply goes to its own request's callback. On error the callback is never invoked.
+		pedidoRealizado = true;
+		
+		if (w.error != null) {
+			Application.ExternalCall("console.log",("erro ao ConectarFacebook : "+w.error));
+			Debug.Log("ERRO AO CONECTAR" + w.error);
 			
-			pedidoRealizado = true;
-			
-			if (w.error != null) {
-				Application.ExternalCall("console.log",("erro ao ConectarFacebook : "+w.error));
-				Debug.Log("ERRO AO CONECTAR" + w.error);
-				
-			} else {
-				Application.ExternalCall("console.log",("sucesso conectarFacebook : "+w.text));
-				callback(w.text);
-			}
-		} 
+		} else {
+			Application.ExternalCall("console.log",("sucesso conectarFacebook : "+w.text));
+			call(w.text);
+		}
 	}
 
 	public void setTimeout(Action a,float tempo){

@@ -182,6 +182,23 @@ public class JogoTestes {
 	}
 
 	[Fact]
+	public void DesafioDeDezPalavrasEGanhoNaDecimaPalavra() {
+		using (var jogo = new Jogo()) {
+			jogo.Joga();
+			// Plays again until the deal holds this challenge.
+			while (!new[] { Est.main.txtObj1, Est.main.txtObj2, Est.main.txtObj3 }.Any(t => t.GetComponent<tk2dTextMesh>().text == "Forme 10 palavras")) {
+				jogo.FimDeJogo();
+				jogo.Faz("click btReplayScore", "wait 2");
+			}
+			for (int palavra = 1; palavra <= 10; palavra++) {
+				jogo.Soletra(Est.main.palavrasNaTela.First(p => p != "123"));
+				jogo.Faz(palavra == 5 ? "wait 4.5" : "wait 2");
+				Assert.Equal(palavra < 10 ? 0 : 1, PlayerPrefs.GetInt("conq1"));
+			}
+		}
+	}
+
+	[Fact]
 	public void PausaParaORelogioEVoltaPeloBotaoEPeloEscape() {
 		using (var jogo = new Jogo()) {
 			jogo.Joga();

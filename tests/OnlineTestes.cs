@@ -73,16 +73,35 @@ public class OnlineTestes {
 		using (var jogo = new Jogo("fb1;Ana")) {
 			jogo.Faz("click btFace", "wait 0.1");
 			Est.server.Send(new C1.CDados5<int, int, string>(1, 5, "tema1"), (string r) => { });
+			Est.server.Send(new C1.CDados5<int, int, string>(1, 5, "tema2"), (string r) => { });
 			jogo.Faz("wait 0.1");
-			for (int i = 2; i < 7; i++) Recorde(jogo, "fb" + i, "P" + i, 100 * i);
+			for (int i = 2; i < 8; i++) Recorde(jogo, "fb" + i, "P" + i, 100 * i);
 			jogo.Faz("wait 1", "click btRanking", "wait 2");
-			Assert.Equal("P6", Linha(1, "nome"));
-			Assert.Equal("P2", Linha(5, "nome"));
+			Assert.Equal("P7", Linha(1, "nome"));
+			Assert.Equal("P3", Linha(5, "nome"));
 			Assert.Equal("Ana", Linha(6, "nome"));
 			Assert.Equal("5", Linha(6, "pontos"));
-			Assert.Equal("6", Jogo.Obj("bolha6").transform.Find("pos").GetComponent<tk2dTextMesh>().text);
+			Assert.Equal("7", Jogo.Obj("bolha6").transform.Find("pos").GetComponent<tk2dTextMesh>().text);
 			Assert.Equal("nome-ranking1", Jogo.Sprite("rank6"));
 			Assert.Equal("nome-ranking2", Jogo.Sprite("rank1"));
+			// In a theme where she is among the first five, the sixth bubble is sixth place again.
+			jogo.Faz("click btSelTema_2", "wait 2");
+			Assert.Equal("Ana", Linha(1, "nome"));
+			Assert.Equal("nome-ranking1", Jogo.Sprite("rank1"));
+			Assert.Equal("6", Jogo.Obj("bolha6").transform.Find("pos").GetComponent<tk2dTextMesh>().text);
+		}
+	}
+
+	[Fact]
+	public void RankingPedidoLogoNoFimDoJogoRecebeASuaResposta() {
+		using (var jogo = new Jogo("fb1;Ana")) {
+			jogo.Faz("click btFace", "wait 0.1");
+			jogo.Joga();
+			while (Est.jogoEmAndamento) jogo.Faz("key A");
+			// The score is still on its way to the server when the ranking is asked for.
+			jogo.Faz("click btRankingScore", "wait 2");
+			Assert.Equal("Ana", Linha(1, "nome"));
+			Assert.Equal("0", Linha(1, "pontos"));
 		}
 	}
 
