@@ -8,7 +8,6 @@ public class Server : MonoBehaviour {
 
 	public string url = "http://www.seldador.example/server.php";
 	private object currentFields;
-	private Action<string> callback;
 	private bool pedidoRealizado;
 	
 	void Awake() {
@@ -19,7 +18,6 @@ public class Server : MonoBehaviour {
 		
 		// A new Send resets the flag; each request keeps its own callback.
 		pedidoRealizado = false;
-		callback = call;
 		currentFields = fields;
 		
 		StartCoroutine(serverI(fields, call));
