@@ -245,7 +245,7 @@ public class Main : MonoBehaviour {
 			ShareFacebook();
 		}else{
 			//pegar dados enviar para servidor;
-			Est.server.Send(new C1.CDados<string, string, string>(
+			Est.server.Send(new Pedidos.Conectar<string, string, string>(
 				PlayerPrefs.GetString("idFacebook"), PlayerPrefs.GetString("emailFacebook"), PlayerPrefs.GetString("nomeFacebook")),  
 				(string resp) => { 
 					Debug.LogWarning("ConectarFacebook : "+resp);
@@ -261,7 +261,7 @@ public class Main : MonoBehaviour {
 		tentouPublicar = true;
 		if(Est.faceMe){
 			//pegar dados enviar para servidor;
-			Est.server.Send(new C1.CDados9<string>("wordbubbles"),  (string resp) => {
+			Est.server.Send(new Pedidos.Compartilhar<string>("wordbubbles"),  (string resp) => {
 					var dict = Json.Deserialize(resp.Trim()) as Dictionary<string, object>;
 					string link = dict["link"].ToString();
 					FB.Feed("", link, dict["linkName"].ToString(),dict["linkCaption"].ToString(), dict["linkDescription"].ToString().Replace("[@@@]",Est.pontos.ToString()), dict["picture"].ToString(), "", "", "", "", null, LogCallbackShare);;
@@ -999,7 +999,7 @@ public class Main : MonoBehaviour {
 		if(PlayerPrefs.GetInt("id") != 0)
 		{
 			Debug.Log("tem : "+Est.temaAtual);
-			Est.server.Send(new C1.CDados5<int, int, string>(
+			Est.server.Send(new Pedidos.Pontos<int, int, string>(
 				PlayerPrefs.GetInt("id",0), Est.pontos, Est.temaAtual), 
 				(string resp)=>{Debug.LogWarning("SendScore : "+ resp);}
 			);
@@ -1199,7 +1199,7 @@ public class Main : MonoBehaviour {
 		string idTema = "tema1";
 		playerPosition.Clear();
 		todosRanking.Clear();
-		Est.server.Send(new C1.CDados7<int, int, string>(PlayerPrefs.GetInt("id",2),1,"wordbubbles"), (string resp) => { 
+		Est.server.Send(new Pedidos.Ranking<int, int, string>(PlayerPrefs.GetInt("id",2),1,"wordbubbles"), (string resp) => { 
 			string[] dd =  resp.Split(new char[] { '%' }); ;
 			string ordemPosicao = dd[1];
 			string[] rr = dd[0].Split(new char[] { '#' });

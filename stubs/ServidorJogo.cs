@@ -1,5 +1,5 @@
 // Stand-in for the game's server, not its code: on 127.0.0.1, data in memory, it answers the four
-// requests that Main sends through Server (the pedido of AssemblyCSharp.C1's classes).
+// requests that Main sends through Server (the pedido of AssemblyCSharp.Pedidos's classes).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

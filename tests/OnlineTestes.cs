@@ -7,8 +7,8 @@ public class OnlineTestes {
 	static string Linha(int n, string campo) { return Jogo.Obj("rank" + n).transform.Find(campo).GetComponent<tk2dTextMesh>().text; }
 
 	static void Recorde(Jogo jogo, string idFacebook, string nome, int pontos) {
-		Est.server.Send(new C1.CDados<string, string, string>(idFacebook, "privado", nome), (string id) => {
-			Est.server.Send(new C1.CDados5<int, int, string>(int.Parse(id), pontos, "tema1"), (string r) => { });
+		Est.server.Send(new Pedidos.Conectar<string, string, string>(idFacebook, "privado", nome), (string id) => {
+			Est.server.Send(new Pedidos.Pontos<int, int, string>(int.Parse(id), pontos, "tema1"), (string r) => { });
 		});
 		jogo.Faz("wait 0.1");
 	}
@@ -72,8 +72,8 @@ public class OnlineTestes {
 	public void JogadorForaDosCincoPrimeirosApareceNaSextaLinha() {
 		using (var jogo = new Jogo("fb1;Ana")) {
 			jogo.Faz("click btFace", "wait 0.1");
-			Est.server.Send(new C1.CDados5<int, int, string>(1, 5, "tema1"), (string r) => { });
-			Est.server.Send(new C1.CDados5<int, int, string>(1, 5, "tema2"), (string r) => { });
+			Est.server.Send(new Pedidos.Pontos<int, int, string>(1, 5, "tema1"), (string r) => { });
+			Est.server.Send(new Pedidos.Pontos<int, int, string>(1, 5, "tema2"), (string r) => { });
 			jogo.Faz("wait 0.1");
 			for (int i = 2; i < 8; i++) Recorde(jogo, "fb" + i, "P" + i, 100 * i);
 			jogo.Faz("wait 1", "click btRanking", "wait 2");

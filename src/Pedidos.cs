@@ -4,19 +4,19 @@ namespace AssemblyCSharp
 	/// The requests that Main sends to the game's server. Server.serverI posts every public property
 	/// as a form field, and "pedido" tells the server which request it is.
 	/// </summary>
-	public class C1
+	public class Pedidos
 	{
 		/// <summary>
 		/// Login: the Facebook id, e-mail and name. The server answers the player's id.
 		/// </summary>
-		public class CDados<T1, T2, T3>
+		public class Conectar<T1, T2, T3>
 		{
 			public string pedido { get { return "conectar"; } }
 			public T1 idFacebook { get; private set; }
 			public T2 email { get; private set; }
 			public T3 nome { get; private set; }
 
-			public CDados (T1 idFacebook, T2 email, T3 nome)
+			public Conectar (T1 idFacebook, T2 email, T3 nome)
 			{
 				this.idFacebook = idFacebook;
 				this.email = email;
@@ -27,14 +27,14 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// A game's score: the player's id, the points and the theme.
 		/// </summary>
-		public class CDados5<T1, T2, T3>
+		public class Pontos<T1, T2, T3>
 		{
 			public string pedido { get { return "pontos"; } }
 			public T1 id { get; private set; }
 			public T2 pontos { get; private set; }
 			public T3 tema { get; private set; }
 
-			public CDados5 (T1 id, T2 pontos, T3 tema)
+			public Pontos (T1 id, T2 pontos, T3 tema)
 			{
 				this.id = id;
 				this.pontos = pontos;
@@ -45,14 +45,14 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// The ranking of every theme, seen by the player with that id.
 		/// </summary>
-		public class CDados7<T1, T2, T3>
+		public class Ranking<T1, T2, T3>
 		{
 			public string pedido { get { return "ranking"; } }
 			public T1 id { get; private set; }
 			public T2 tipo { get; private set; }
 			public T3 jogo { get; private set; }
 
-			public CDados7 (T1 id, T2 tipo, T3 jogo)
+			public Ranking (T1 id, T2 tipo, T3 jogo)
 			{
 				this.id = id;
 				this.tipo = tipo;
@@ -63,12 +63,12 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// The link, texts and picture of a share.
 		/// </summary>
-		public class CDados9<T1>
+		public class Compartilhar<T1>
 		{
 			public string pedido { get { return "compartilhar"; } }
 			public T1 jogo { get; private set; }
 
-			public CDados9 (T1 jogo)
+			public Compartilhar (T1 jogo)
 			{
 				this.jogo = jogo;
 			}
