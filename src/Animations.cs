@@ -203,7 +203,7 @@ public class Animations : MonoBehaviour {
 
         GameObject comp = new GameObject();
         comp.AddComponent<AudioSource>();
-        comp.audio.clip = (Resources.Load("" + str) as AudioClip);
+        comp.audio.clip = Resources.Load(str) as AudioClip;
         comp.audio.Play();
         Destroy(comp, comp.audio.clip.length);
     }

@@ -161,11 +161,11 @@ public class Bubble : MonoBehaviour
 						var palavraX = Est.main.palavrasNaTela [j].ToCharArray ();				
 						// acabou means this letter completes that word. proximaLetra is set only
 						// when the word is not complete, so i + 1 stays inside the word.
-						acabou = aux.ToCharArray ().Length == palavraX.Length;
+						acabou = aux.Length == palavraX.Length;
 						trombada = true;
-						if (aux.ToCharArray ().Length <= palavraX.Length) {
-								for (int i = 0; i < aux.ToCharArray ().Length; i++) {
-										if (aux.ToCharArray () [i] == palavraX [i]) {
+						if (aux.Length <= palavraX.Length) {
+								for (int i = 0; i < aux.Length; i++) {
+										if (aux [i] == palavraX [i]) {
 												if (!acabou) {
 														Est.proximaLetra = palavraX [i + 1];
 												}
@@ -181,7 +181,7 @@ public class Bubble : MonoBehaviour
 						}
 				}   
 				var nomeBolhaSelecionada = "";	
-				nomeBolhaSelecionada = name.Split ('_') [1].ToString ().ToLower ();
+				nomeBolhaSelecionada = name.Split ('_') [1].ToLower ();
 				if (trombada) {
 						
 						var indiceSom = 0;
@@ -214,13 +214,13 @@ public class Bubble : MonoBehaviour
 						// Accented vowels and ñ are mapped to plain letters first, so the first
 						// ASCII byte minus 97 gives the alphabet index. For example, "e" gives 101
 						// - 97 = 4.
-						indiceSom = (int) System.Text.Encoding.ASCII.GetBytes (nomeBolhaSelecionada) [0];
+						indiceSom = System.Text.Encoding.ASCII.GetBytes (nomeBolhaSelecionada) [0];
 						
 						indiceSom = indiceSom - 97;
 						
 						// The clip for ñ is taken as the last entry of the Spanish array, not the
 						// entry for n.
-						if (name.Split ('_') [1].ToString ().ToLower () == "ñ") {							
+						if (name.Split ('_') [1].ToLower () == "ñ") {							
 								indiceSom = Est.somAlfabetoSpanish.Length - 1;
 						}
 						

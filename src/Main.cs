@@ -402,7 +402,7 @@ public class Main : MonoBehaviour {
 		else configuracaoFases = configuracaoFasesPorTemaSpanish[Est.numTemaAtual - 1];
 		
 		for (var i = 0; i < 1; i++) {
-			temaOriginal[i] = (TextAsset) Resources.Load (""+linguaAtual +"_"+ Est.temaAtual, typeof(TextAsset));
+			temaOriginal[i] = (TextAsset) Resources.Load (linguaAtual +"_"+ Est.temaAtual, typeof(TextAsset));
 		}
 		
 		for (int k = 0; k < 13; k++) {
@@ -423,8 +423,8 @@ public class Main : MonoBehaviour {
 		
 		for (int i = 0; i < configuracaoFases.Length; i++) {
 			for (int j = 4; j >= 0; j--) {
-				palavrasAProcurar.Add(palavrasSeparadasPorLength[configuracaoFases[i]][j].ToString());
-				char[] letrasPalavra = palavrasSeparadasPorLength[configuracaoFases[i]][j].ToString().ToCharArray();
+				palavrasAProcurar.Add(palavrasSeparadasPorLength[configuracaoFases[i]][j]);
+				char[] letrasPalavra = palavrasSeparadasPorLength[configuracaoFases[i]][j].ToCharArray();
 				palavrasSeparadasPorLength[configuracaoFases[i]].RemoveAt(j);
 				for (int p = 0; p < letrasPalavra.Length; p++) {
 					letrasNaTela.Add(letrasPalavra[p]);
@@ -475,7 +475,7 @@ public class Main : MonoBehaviour {
 			novaBubble.transform.FindChild("txtBomba").GetComponent<tk2dTextMesh>().text = "3";
 			novaBubble.name = "bubble_" + temporaria.ToString();
 			bombasNaTela.Add(novaBubble.GetComponent<Bubble>());
-			setTimeout(()=>{novaBubble.GetComponent<Bubble>().StartBubbleBomba();},((float)i) * 0.03f);
+			setTimeout(()=>{novaBubble.GetComponent<Bubble>().StartBubbleBomba();},i * 0.03f);
 		}
 	}
 	
@@ -498,7 +498,7 @@ public class Main : MonoBehaviour {
 	}
     public void showAnimation(string  str, string nada){
 		Est.currentTela = str;
-		gameObject.SendMessage(""+str,""+nada);
+		gameObject.SendMessage(str,nada);
     }
    public void btTrofeu(){
 		gameObject.SendMessage("hidetelInicial","");
@@ -604,7 +604,7 @@ public class Main : MonoBehaviour {
 			}
 			if (deCima) {
 				if (novasBubbles) {
-					bubblePosX = (float)Random.Range(-70, 400);
+					bubblePosX = Random.Range(-70, 400);
 					bubblePosY = 500f;
 				} else {
 					bubblePosX = - 70f + ( j % 7 ) * 80f + ( (j / 7) % 2 ) * ( 40f );
@@ -648,7 +648,7 @@ public class Main : MonoBehaviour {
 	
 	public void adicionaPontos(float pontos) {
 		Color bonusColor = new Color(0.2f, 1f, 0f, 1f);
-		Est.pontos += int.Parse(pontos.ToString());
+		Est.pontos += (int)pontos;
 		setText("pontosT",Est.pontos.ToString() );
 		string si = "+";
 		setTimeout(()=>{tempPontosBonus = 0; setText("bonusPontosT", "");},1f);
@@ -818,7 +818,7 @@ public class Main : MonoBehaviour {
 	}
 	
 	public void proximaFase() {
-		UnityEngine.GameObject pause = UnityEngine.GameObject.Find("btPause");
+		GameObject pause = GameObject.Find("btPause");
 		if(pause != null){
 			pause.SetActive(false);
 		}
@@ -990,7 +990,7 @@ public class Main : MonoBehaviour {
 		GameObject.Find("estrela2").GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 		GameObject.Find("estrela3").GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 		
-		setTimeout(()=>{setScore(GameObject.Find("txtPontosFinal").GetComponent<tk2dTextMesh>(), (float)(Est.pontos));},0.36452f);
+		setTimeout(()=>{setScore(GameObject.Find("txtPontosFinal").GetComponent<tk2dTextMesh>(), Est.pontos);},0.36452f);
 		fundoFase.transform.FindChild("plcScore").animation["Score"].speed = 1;
 		fundoFase.transform.FindChild("plcScore").animation["Score"].time = 0f;
 		fundoFase.transform.FindChild("plcScore").animation.Play("Score");
@@ -1353,7 +1353,7 @@ public class Main : MonoBehaviour {
 	}
 	
 	public void RegistrarEvento(Eventos tipoEvento){
-		FlurryAgent.Instance.logEvent(_eventos[tipoEvento].ToString());
+		FlurryAgent.Instance.logEvent(_eventos[tipoEvento]);
 	}
 	
 	private void OnDestroy() {

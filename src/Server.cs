@@ -35,7 +35,7 @@ public class Server : MonoBehaviour {
 		// Every public property of fields becomes a form field. A null property value throws at
 		// ToString.
 		foreach (var field in fields.GetType().GetProperties() ) {
-			ff.AddField(field.Name.ToString(), field.GetValue(fields, null).ToString());
+			ff.AddField(field.Name, field.GetValue(fields, null).ToString());
 		}
 		
 		ff.AddField("game", "wordBubble");
