@@ -180,8 +180,7 @@ public class Bubble : MonoBehaviour
 							break;
 						}
 				}   
-				var nomeBolhaSelecionada = "";	
-				nomeBolhaSelecionada = name.Split ('_') [1].ToLower ();
+				var nomeBolhaSelecionada = name.Split ('_') [1].ToLower ();
 				if (trombada) {
 						
 						var indiceSom = 0;

@@ -38,9 +38,6 @@ public class Button : MonoBehaviour
 		                              BindingFlags.NonPublic |
 		                              BindingFlags.Instance);
 				
-				tk2dSprite spr = this.GetComponent<tk2dSprite>();
-				
-				
 				method.Invoke (this, null);
 		}
 		

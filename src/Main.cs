@@ -264,7 +264,7 @@ public class Main : MonoBehaviour {
 			Est.server.Send(new Pedidos.Compartilhar<string>("wordbubbles"),  (string resp) => {
 					var dict = Json.Deserialize(resp.Trim()) as Dictionary<string, object>;
 					string link = dict["link"].ToString();
-					FB.Feed("", link, dict["linkName"].ToString(),dict["linkCaption"].ToString(), dict["linkDescription"].ToString().Replace("[@@@]",Est.pontos.ToString()), dict["picture"].ToString(), "", "", "", "", null, LogCallbackShare);;
+					FB.Feed("", link, dict["linkName"].ToString(),dict["linkCaption"].ToString(), dict["linkDescription"].ToString().Replace("[@@@]",Est.pontos.ToString()), dict["picture"].ToString(), "", "", "", "", null, LogCallbackShare);
 				}
 			);
 		}else{
@@ -836,11 +836,10 @@ public class Main : MonoBehaviour {
 		fundoFase.SetActive(true);
 		
 		float tempoEspera = 0.0f;
-		string id_configuracao_fase = "";
 		string temaId = "tema" + (Est.numTemaAtual+1).ToString();
-		id_configuracao_fase = (configuracaoUnlock[linguaAtual] as Hashtable)[temaId].ToString();
+		string faseUnlock = (configuracaoUnlock[linguaAtual] as Hashtable)[temaId].ToString();
 		var  yA =atualizaPontos();
-		if (id_configuracao_fase == Est.faseAtual.ToString() && !yA) {
+		if (faseUnlock == Est.faseAtual.ToString() && !yA) {
 			tempoEspera = 1.5f;
 			fundoFase.transform.FindChild("plcAvisoTema").animation["AvisoTema"].time = 0f;
 			fundoFase.transform.FindChild("plcAvisoTema").animation.Play("AvisoTema");
@@ -1008,7 +1007,7 @@ public class Main : MonoBehaviour {
 	
 	public void setScore(tk2dTextMesh txtScore, float score) {
 		float resp = 0;
-		if(float.TryParse(txtScore.text, out resp)){}
+		float.TryParse(txtScore.text, out resp);
 		resp += (score-resp)*0.04f + 1f;
 		if(score-resp < 1f){
 			resp = score;
@@ -1029,7 +1028,6 @@ public class Main : MonoBehaviour {
 			TestaConquistasTipo("estrelas");
 			TestaConquistasTipo("pontos");
 		}
-		else {}
 		txtScore.text = Mathf.Floor(resp).ToString();
 	}
 	
@@ -1196,14 +1194,11 @@ public class Main : MonoBehaviour {
 	  
   public void AbrirRanking (){
  		int maxR = 6;
-		string idTema = "tema1";
 		playerPosition.Clear();
 		todosRanking.Clear();
 		Est.server.Send(new Pedidos.Ranking<int, int, string>(PlayerPrefs.GetInt("id",2),1,"wordbubbles"), (string resp) => { 
-			string[] dd =  resp.Split(new char[] { '%' }); ;
-			string ordemPosicao = dd[1];
+			string[] dd =  resp.Split(new char[] { '%' });
 			string[] rr = dd[0].Split(new char[] { '#' });
-			string[] ordem = rr[0].Split(new char[] { '$' });
 			
 			for(int i = 0; i < rr.Length; i++){
 				playerPosition.Add(dd[i+1].Split(new char[] { ',' }));
