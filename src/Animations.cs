@@ -219,13 +219,13 @@ public class Animations : MonoBehaviour {
         GameObject trofeu = GameObject.Find("imgTrofeu");
         iTween.ScaleTo(trofeu, iTween.Hash("x", 0, "y", 0, "time", 0.5f, "easetype", iTween.EaseType.easeInExpo));
 
-        StartCoroutine(bolhasExplosion2());
+        StartCoroutine(trofeusExplosion());
 
         Est.animating = true;
         setTimeout(() => { Est.animating = false; }, tempoCancelAnimation);
     }
 
-    IEnumerator bolhasExplosion2() {
+    IEnumerator trofeusExplosion() {
         for (int i = 1; i < 11; i++)
         {
             GameObject bolha = GameObject.Find("b_" + i);

@@ -42,8 +42,8 @@ public class Bubble : MonoBehaviour
 						Est.main.adicionaTempo(-5);
 						MeRemove(true, true);
 						
-						var letraX = (GameObject) Instantiate(Est.main.efeitoBomba, transform.position, Quaternion.identity); 				
-						letraX.transform.parent = Est.plcBubbles.transform;
+						var efeito = (GameObject) Instantiate(Est.main.efeitoBomba, transform.position, Quaternion.identity); 				
+						efeito.transform.parent = Est.plcBubbles.transform;
 				}
 		}	
 		
@@ -153,35 +153,35 @@ public class Bubble : MonoBehaviour
 				Est.main.paraAjuda ();
 				Est.main.ContagemAjuda ();
 				var acabou = false;
-				bool trombada = true;
+				bool combina = true;
 				// The typed word plus this letter is tested as a prefix of each word on screen.
 				// The loop stops at the first word that matches.
-				var aux = Est.main.palavraSendoDigitada + name.Split ('_') [1];
+				var tentativa = Est.main.palavraSendoDigitada + name.Split ('_') [1];
 				for (int j = 0; j < Est.main.palavrasNaTela.Count; j++) {
-						var palavraX = Est.main.palavrasNaTela [j].ToCharArray ();				
+						var letrasPalavra = Est.main.palavrasNaTela [j].ToCharArray ();				
 						// acabou means this letter completes that word. proximaLetra is set only
 						// when the word is not complete, so i + 1 stays inside the word.
-						acabou = aux.Length == palavraX.Length;
-						trombada = true;
-						if (aux.Length <= palavraX.Length) {
-								for (int i = 0; i < aux.Length; i++) {
-										if (aux [i] == palavraX [i]) {
+						acabou = tentativa.Length == letrasPalavra.Length;
+						combina = true;
+						if (tentativa.Length <= letrasPalavra.Length) {
+								for (int i = 0; i < tentativa.Length; i++) {
+										if (tentativa [i] == letrasPalavra [i]) {
 												if (!acabou) {
-														Est.proximaLetra = palavraX [i + 1];
+														Est.proximaLetra = letrasPalavra [i + 1];
 												}
 										} else {
-												trombada = false;													
+												combina = false;													
 										}
 								}
 						} else {												
-								trombada = false;
+								combina = false;
 						}
-						if (trombada) {
+						if (combina) {
 							break;
 						}
 				}   
 				var nomeBolhaSelecionada = name.Split ('_') [1].ToLower ();
-				if (trombada) {
+				if (combina) {
 						
 						var indiceSom = 0;
 						
@@ -232,14 +232,14 @@ public class Bubble : MonoBehaviour
 							Est.BolhaFXAudioSource.PlayOneShot(Est.somAlfabetoSpanish[indiceSom]);
 						}						
 						
-						var letraX = (GameObject) Instantiate (Est.main.efeitoClick, transform.position + Vector3.back * 20, Quaternion.identity); 				
-						letraX.transform.parent = Est.plcBubbles.transform;
+						var efeito = (GameObject) Instantiate (Est.main.efeitoClick, transform.position + Vector3.back * 20, Quaternion.identity); 				
+						efeito.transform.parent = Est.plcBubbles.transform;
 				
 				} else {										
 						// On a mismatch the bubble is not selected, and the current word is
 						// confirmed as it stands.
-						var letraX = (GameObject) Instantiate (Est.main.efeitoNegativo, transform.position + Vector3.back * 20, Quaternion.identity);				
-						letraX.transform.parent = Est.plcBubbles.transform;
+						var efeito = (GameObject) Instantiate (Est.main.efeitoNegativo, transform.position + Vector3.back * 20, Quaternion.identity);				
+						efeito.transform.parent = Est.plcBubbles.transform;
 						Est.main.confirmaPalavra ();
 						return;
 				}
@@ -326,8 +326,8 @@ public class Bubble : MonoBehaviour
 						Destroy (gameObject);
 				}, 0.5f);	
 			
-				var letraX = (GameObject) Instantiate (Est.main.efeitoBolhaBoa, transform.position, Quaternion.identity); 				
-				letraX.transform.parent = Est.plcBubbles.transform;
+				var efeito = (GameObject) Instantiate (Est.main.efeitoBolhaBoa, transform.position, Quaternion.identity); 				
+				efeito.transform.parent = Est.plcBubbles.transform;
 			
 				Est.FXAudioSource.PlayOneShot (Est.somBolhaEstourando);				
 					animation.Play ("bolhaSumindo");

@@ -458,22 +458,22 @@ public class Main : MonoBehaviour {
 	public void insereBomba(int numbolhas) {
 		for (int i = 0; i < numbolhas; i++) {
 			List<char> letrasPalavraTela = new List<char>();
-			char temporaria = '_';
+			char letra = '_';
 			for (int j = 0; j < palavrasNaTela.Count; j++) {
 				if (palavrasNaTela[j] != "123") {
 					letrasPalavraTela.AddRange(palavrasNaTela[j].ToCharArray());
 				}
 			}
 			int numRng = Random.Range(0, letrasPalavraTela.Count);
-			temporaria = letrasPalavraTela[numRng];
+			letra = letrasPalavraTela[numRng];
 			
 			GameObject novaBubble = (GameObject) Instantiate(bubble, new Vector3(180f, 0f, 50f), Quaternion.identity);
 			novaBubble.transform.parent = Est.plcBubbles.transform;
 			novaBubble.transform.localScale = Random.Range(0.9f, 0.9f) * Vector3.one;
 			novaBubble.transform.FindChild("bonus").GetComponent<tk2dSprite>().SetSprite("bomba");
-			novaBubble.transform.FindChild("letra").GetComponent<tk2dSprite>().SetSprite(temporaria.ToString().ToUpper());
+			novaBubble.transform.FindChild("letra").GetComponent<tk2dSprite>().SetSprite(letra.ToString().ToUpper());
 			novaBubble.transform.FindChild("txtBomba").GetComponent<tk2dTextMesh>().text = "3";
-			novaBubble.name = "bubble_" + temporaria.ToString();
+			novaBubble.name = "bubble_" + letra.ToString();
 			bombasNaTela.Add(novaBubble.GetComponent<Bubble>());
 			setTimeout(()=>{novaBubble.GetComponent<Bubble>().StartBubbleBomba();},i * 0.03f);
 		}
@@ -838,8 +838,8 @@ public class Main : MonoBehaviour {
 		float tempoEspera = 0.0f;
 		string temaId = "tema" + (Est.numTemaAtual+1).ToString();
 		string faseUnlock = (configuracaoUnlock[linguaAtual] as Hashtable)[temaId].ToString();
-		var  yA =atualizaPontos();
-		if (faseUnlock == Est.faseAtual.ToString() && !yA) {
+		var passouFase = atualizaPontos();
+		if (faseUnlock == Est.faseAtual.ToString() && !passouFase) {
 			tempoEspera = 1.5f;
 			fundoFase.transform.FindChild("plcAvisoTema").animation["AvisoTema"].time = 0f;
 			fundoFase.transform.FindChild("plcAvisoTema").animation.Play("AvisoTema");
@@ -1031,10 +1031,10 @@ public class Main : MonoBehaviour {
 		txtScore.text = Mathf.Floor(resp).ToString();
 	}
 	
-	public void executaEfeitoEstrela(GameObject ess) {
-		ess.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 1f);
-		GameObject efc = (GameObject) Instantiate(Est.main.efeitoEstrela, ess.transform.position, Quaternion.identity);
-		efc.transform.parent = ess.transform.parent.transform;
+	public void executaEfeitoEstrela(GameObject estrela) {
+		estrela.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 1f);
+		GameObject efeito = (GameObject) Instantiate(Est.main.efeitoEstrela, estrela.transform.position, Quaternion.identity);
+		efeito.transform.parent = estrela.transform.parent.transform;
 		Est.FXAudioSource.PlayOneShot(Est.somEstrela);
 	}
 	
@@ -1197,23 +1197,23 @@ public class Main : MonoBehaviour {
 		playerPosition.Clear();
 		todosRanking.Clear();
 		Est.server.Send(new Pedidos.Ranking<int, int, string>(PlayerPrefs.GetInt("id",2),1,"wordbubbles"), (string resp) => { 
-			string[] dd =  resp.Split(new char[] { '%' });
-			string[] rr = dd[0].Split(new char[] { '#' });
+			string[] partes =  resp.Split(new char[] { '%' });
+			string[] rankings = partes[0].Split(new char[] { '#' });
 			
-			for(int i = 0; i < rr.Length; i++){
-				playerPosition.Add(dd[i+1].Split(new char[] { ',' }));
-				todosRanking.Add(rr[i].Split(new char[] { '$' }));
+			for(int i = 0; i < rankings.Length; i++){
+				playerPosition.Add(partes[i+1].Split(new char[] { ',' }));
+				todosRanking.Add(rankings[i].Split(new char[] { '$' }));
 			}
 			
 			for(int i = 0; i < maxR; i++){
 				var box = GameObject.Find("rank"+(i+1)).transform;
 				if(i < todosRanking[0].Length-1){
-					var sdd = todosRanking[0][i].Split(new char[] { ',' });
-					(box.Find("nome").GetComponent<tk2dTextMesh>()).text = sdd[0];
-					(box.Find("pontos").GetComponent<tk2dTextMesh>()).text = sdd[1];
+					var rankDados = todosRanking[0][i].Split(new char[] { ',' });
+					box.Find("nome").GetComponent<tk2dTextMesh>().text = rankDados[0];
+					box.Find("pontos").GetComponent<tk2dTextMesh>().text = rankDados[1];
 				}else{
-					(box.Find("nome").GetComponent<tk2dTextMesh>()).text = "";
-					(box.Find("pontos").GetComponent<tk2dTextMesh>()).text = "";
+					box.Find("nome").GetComponent<tk2dTextMesh>().text = "";
+					box.Find("pontos").GetComponent<tk2dTextMesh>().text = "";
 				}
 			}
 			
