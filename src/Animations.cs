@@ -102,7 +102,7 @@ public class Animations : MonoBehaviour {
     }
 
     public void selectRank(int temaSelecionado) {
-        for (int i = 1; i < 6; i++)
+        for (int i = 1; i < rankTemas.Length; i++)
             GameObject.Find("btSelTema_" + i).GetComponent<tk2dSprite>().SetSprite(ranksName[i]);
         GameObject.Find("btSelTema_" + temaSelecionado).GetComponent<tk2dSprite>().SetSprite(ranksNameSelected[temaSelecionado]);
 
@@ -113,7 +113,7 @@ public class Animations : MonoBehaviour {
 
         int playerPosi = int.Parse(Est.main.playerPosition[tema-1][1]);
 
-        for (int i = 1; i < 7; i++)
+        for (int i = 1; i < rank.Length; i++)
         {
 
             iTween.ScaleTo(rank[i], iTween.Hash("y", 0, "delay" , 0, "time", 0.1, "islocal", true, "easetype", iTween.EaseType.linear));
@@ -226,7 +226,7 @@ public class Animations : MonoBehaviour {
     }
 
     IEnumerator trofeusExplosion() {
-        for (int i = 1; i < 11; i++)
+        for (int i = 1; i < bolhasPosition.Length + 1; i++)
         {
             GameObject bolha = GameObject.Find("b_" + i);
             bolha.SendMessage("stopAnimation", string.Empty);

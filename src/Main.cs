@@ -405,7 +405,7 @@ public class Main : MonoBehaviour {
 			temaOriginal[i] = (TextAsset) Resources.Load (linguaAtual +"_"+ Est.temaAtual, typeof(TextAsset));
 		}
 		
-		for (int k = 0; k < 13; k++) {
+		for (int k = 0; k < palavrasSeparadasPorLength.Length; k++) {
 			palavrasSeparadasPorLength[k] = new List<string>();
 		}
 		temaNormalizado = temaOriginal[0].text.ToLower().Split(System.Environment.NewLine.ToCharArray(),System.StringSplitOptions.None).ToList();
@@ -417,7 +417,7 @@ public class Main : MonoBehaviour {
 				palavrasSeparadasPorLength[temaNormalizado[j].Length].Add(temaNormalizado[j]);
 			}
 		}
-		for (int i = 0; i < 13; i++) {
+		for (int i = 0; i < palavrasSeparadasPorLength.Length; i++) {
 			Shuffle<string>(palavrasSeparadasPorLength[i]);
 		}
 		
