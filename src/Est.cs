@@ -26,7 +26,6 @@ public class Est : MonoBehaviour {
 	public static bool desejaSom = true;
 	public static bool menuAberto = false;
 	
-	public static int id = 0;
 	public static int pontos = 0;	
 	public static bool rankingEnviado  = false;
 	
